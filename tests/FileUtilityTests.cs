@@ -80,7 +80,6 @@ namespace App.Merge.Tests
             Assert.False(File.Exists(first));
             Assert.False(File.Exists(second));
             FileUtility.Delete(first, 1);
-            first.DeleteFile(1);
         }
 
         [Fact]
