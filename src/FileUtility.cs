@@ -130,10 +130,14 @@ namespace App.Merge
                     // Append mode creates the file when it is absent and writes after any existing
                     // content.
                     var fs = File.Open(path, FileMode.Append, FileAccess.Write);
-                    fs.Write(bin, 0, bin.Length);
-                    // Close is skipped when Write throws, so the stream stays open until finalized
-                    // and the retry may find the file still locked.
-                    fs.Close();
+                    try
+                    {
+                        fs.Write(bin, 0, bin.Length);
+                    }
+                    finally
+                    {
+                        fs.Close();
+                    }
                 }
                 catch (Exception e)
                 {
@@ -162,8 +166,14 @@ namespace App.Merge
                 try
                 {
                     var fs = File.Open(path, FileMode.Append, FileAccess.Write);
-                    fs.Write(bin, 0, bin.Length);
-                    fs.Close();
+                    try
+                    {
+                        fs.Write(bin, 0, bin.Length);
+                    }
+                    finally
+                    {
+                        fs.Close();
+                    }
                 }
                 catch (Exception e)
                 {

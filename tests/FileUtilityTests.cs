@@ -45,6 +45,9 @@ namespace App.Merge.Tests
             "one".AppendAllTextToFile(path, true);
             "two".AppendAllTextToFile(path, true);
             Assert.Equal("onetwo", File.ReadAllText(path));
+            // A write that fails (disk full) must still close the file, or every retry finds it locked.
+            Assert.Throws<Exception>(() => new string('x', 5000).AppendAllTextToFile("/dev/full", false, 1));
+            File.Open("/dev/full", FileMode.Append, FileAccess.Write).Close();
         }
 
         [Fact]
@@ -54,6 +57,8 @@ namespace App.Merge.Tests
             File.WriteAllBytes(path, new byte[] { 1 });
             new byte[] { 2, 3 }.AppendAllBytes(path);
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(path));
+            Assert.Throws<Exception>(() => new byte[5000].AppendAllBytes("/dev/full", 1));
+            File.Open("/dev/full", FileMode.Append, FileAccess.Write).Close();
         }
 
         [Fact]
