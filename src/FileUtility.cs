@@ -16,9 +16,9 @@ namespace App.Merge
         /// The flag picks UTF-8 or the system default code page and must match how the file was
         /// written.
         /// </summary>
-        public static string ReadAllText(string path, bool uft8 = false)
+        public static string ReadAllText(string path, bool utf8 = false)
         {
-            return File.ReadAllBytes(path).ByteToString(uft8);
+            return File.ReadAllBytes(path).ByteToString(utf8);
         }
         public static byte[] ReadAllBytes(string path)
         {
