@@ -128,15 +128,8 @@ namespace App.Merge
                 {
                     // Append mode creates the file when it is absent and writes after any existing
                     // content.
-                    var fs = File.Open(path, FileMode.Append, FileAccess.Write);
-                    try
-                    {
+                    using (var fs = File.Open(path, FileMode.Append, FileAccess.Write))
                         fs.Write(bin, 0, bin.Length);
-                    }
-                    finally
-                    {
-                        fs.Close();
-                    }
                 }
                 catch (Exception e)
                 {
@@ -164,15 +157,8 @@ namespace App.Merge
             {
                 try
                 {
-                    var fs = File.Open(path, FileMode.Append, FileAccess.Write);
-                    try
-                    {
+                    using (var fs = File.Open(path, FileMode.Append, FileAccess.Write))
                         fs.Write(bin, 0, bin.Length);
-                    }
-                    finally
-                    {
-                        fs.Close();
-                    }
                 }
                 catch (Exception e)
                 {
